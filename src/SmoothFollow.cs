@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class SmoothFollow : MonoBehaviour
+{
+	public Transform target;
+	public float distance = 10.0f;
+	public float height = 5.0f;
+	public float heightDamping = 2.0f;
+	public float rotationDamping = 3.0f;
+	
+	/// <summary>
+	/// Runs in LateUpdate so the target has already moved this frame before the camera follows.
+	/// </summary>
+	void LateUpdate () {
+		// Early out if we don't have a target
+		if (!target) return;
+		
+		// Calculate the current rotation angles
+		var wantedRotationAngle = target.eulerAngles.y;
+		var wantedHeight = target.position.y + height;
+		
+		var currentRotationAngle  = transform.eulerAngles.y;
+		// Damping times deltaTime is the fraction of the gap closed per frame; a damping of 2 at
+		// 0.02 s closes 4% of the height gap.
+		var currentHeight = transform.position.y;
+		
+		// Damp the rotation around the y-axis
+		currentRotationAngle  = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		
+		// Damp the height
+		currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+		
+		// Convert the angle into a rotation
+		var currentRotation = Quaternion.Euler (0, currentRotationAngle , 0);
+		
+		// Set the position of the camera on the x-z plane to:
+		// distance meters behind the target
+		transform.position = target.position;
+		// The offset uses only the damped yaw, so target pitch and roll never tilt the camera; yaw
+		// 90 with distance 10 puts it 10 units along -x.
+		transform.position -= currentRotation * Vector3.forward * distance;
+		
+		// Set the height of the camera
+		transform.position = new Vector3(transform.position.x,currentHeight,transform.position.z);
+		
+		// Always look at the target
+		transform.LookAt (target);
+	}
+}
