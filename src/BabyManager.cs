@@ -362,13 +362,18 @@ using UnityEngine.UI;
 		IEnumerator MakeGameCompletePanelOn()   
 		{
 			yield return new WaitForSeconds (0.5f);
+			GameCompletePanel.SetActive (true);
 		}
 		/// <summary>
 		/// Changes the face to odd when sound of toy played.
 		/// </summary>
 		IEnumerator ChangeFaceToOdd()   
 		{
+			OddFaceEXpression.SetActive (true);
+			NormalFaceExpression.SetActive (false);
 			yield return new WaitForSeconds (0.5f);
+			OddFaceEXpression.SetActive (false);
+			NormalFaceExpression.SetActive (true);
 		}
 
 		/// <summary>

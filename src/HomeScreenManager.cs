@@ -325,6 +325,7 @@ public class HomeScreenManager : MonoBehaviour {
 		// The machine collider is switched off so the glass animation starts only once.
 		MixtureMachineParent.GetComponent<BoxCollider2D> ().enabled = false;
 		GlassParent.GetComponent<Animator> ().enabled = true;
+		StartCoroutine (EnableGlassToDrink ());
 		if (GamePlay.levelNo == 2) {
 			StartCoroutine (GamePlay.instance.ILevelUp (5));
 		}
