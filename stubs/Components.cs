@@ -30,8 +30,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public float mass = 1;
-		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * (Engine.frameTime / mass); }
+		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Engine.frameTime; }
 	}
 
 	public enum AvatarIKGoal { LeftHand, RightHand }
@@ -66,7 +65,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5;
 		public static Camera main
 		{
 			get
@@ -75,9 +73,10 @@ namespace UnityEngine
 				return g ? g.GetComponent<Camera>() : null;
 			}
 		}
+		/// <summary>As an orthographic camera of size 5 (half the screen's height in world units).</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			float h = orthographicSize, w = h * Screen.width / Screen.height;
+			float h = 5, w = h * Screen.width / Screen.height;
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * w, c.y + (p.y / Screen.height * 2 - 1) * h, c.z + p.z);
 		}

@@ -65,7 +65,9 @@ public class LevelTests : Play
 		Do("call Player KickLeft", "wait 2");
 		Assert.Equal(5, Player.count);
 		Assert.True(Failed && !LevelUp);
-		Assert.Equal(1, Count("pnlLevelFailed on"));
+		G("pnlLevelFailed").SetActive(false);
+		Do("wait 1.1");
+		Assert.False(Failed);
 		Scene("level", 6);
 		Kicks(5, 3);
 		Assert.True(LevelUp && !Failed);
@@ -85,10 +87,11 @@ public class LevelTests : Play
 	public void Health_at_zero_fails_once()
 	{
 		Scene("level", 2);
-		Do("set Player currentHealth 0", "wait 1");
-		Do("set Player currentHealth -5", "wait 1");
+		Do("set Player currentHealth 0", "wait 1.1");
 		Assert.True(Failed);
-		Assert.Equal(1, Count("pnlLevelFailed on"));
+		G("pnlLevelFailed").SetActive(false);
+		Do("set Player currentHealth -5", "wait 1.1");
+		Assert.False(Failed);
 	}
 
 	[Fact]
