@@ -111,7 +111,7 @@ public static class Host
 		{
 			Type t = p.ParameterType;
 			if (t == typeof(GameObject)) value = Find(arg);
-			else if (typeof(Component).IsAssignableFrom(t)) value = Find(arg).GetComponents<Component>().FirstOrDefault(t.IsInstanceOfType);
+			else if (typeof(Component).IsAssignableFrom(t)) value = Find(arg).GetComponent(t);
 			else value = Convert.ChangeType(Number(arg), t, inv);
 		}
 		g.SendMessage(method, value);

@@ -166,9 +166,10 @@ public static class Scenes
 		Get<Rigidbody>(Obj("waterBallPrefab", prefabs));
 		Obj("waterBallPos", player).transform.localPosition = new Vector3(0, 1, 1);
 		Get<Animation>(Obj("Level4Cat"));
-		foreach (string n in new[] { "Level13Door", "Level28Swing", "Level29SeeSaw" }) Get<Animator>(Obj(n));
+		Get<Animator>(Obj("Level13Door"));
 		foreach (var (girl, parent) in new[] { ("Level28Girl", "Level28Swing"), ("Level29Girl", "Level29SeeSaw") })
 		{
+			Get<Animator>(Obj(parent));
 			Get<LeftRightAnimation>(Obj(parent));
 			Obj(girl, Obj(parent)).SetActive(false);
 		}
@@ -205,9 +206,8 @@ public static class Scenes
 		Off(play.levels[0].levelData.pickUpItems, play.levels[0].levelData.item);
 		play.levels[0].levelData.putDownPrefab.transform.parent = prefabs.transform;
 
-		Get<keeper>(Obj("keeper"));
-		Get<Animator>(Obj("keeper"));
-		keeper keeper = Obj("keeper").GetComponent<keeper>();
+		keeper keeper = Get<keeper>(Obj("keeper"));
+		Get<Animator>(keeper.gameObject);
 		keeper.leftSteps = keeper.rightSteps = 100;
 		Fill(keeper);
 		GameObject ball = Tagged("football", "football");

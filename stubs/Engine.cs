@@ -51,24 +51,25 @@ namespace UnityEngine
 			return true;
 		}
 
-		static IEnumerable<MonoBehaviour> Live(bool needStarted)
+		/// <summary>Behaviours of active objects, each checked as it is reached, so that one a message turns off is skipped.</summary>
+		static IEnumerable<MonoBehaviour> Behaviours(Func<MonoBehaviour, bool> when)
 		{
 			return objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList())
-				.Where(b => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && (b.started || !needStarted));
+				.Where(b => !b.destroyed && b.gameObject.activeInHierarchy && when(b));
 		}
+
+		static IEnumerable<MonoBehaviour> Live() { return Behaviours(b => b.enabled && b.started); }
 
 		public static void Step()
 		{
 			frame++;
-			foreach (MonoBehaviour b in objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-				if (!b.awoken) { b.awoken = true; Call(b, "Awake", null); }
-			foreach (MonoBehaviour b in Live(false))
-				if (!b.started) { b.started = true; Call(b, "Start", null); }
-			foreach (MonoBehaviour b in Live(true)) if (b.enabled) Call(b, "Update", null);
+			foreach (MonoBehaviour b in Behaviours(b => !b.awoken).ToList()) { b.awoken = true; Call(b, "Awake", null); }
+			foreach (MonoBehaviour b in Behaviours(b => b.enabled && !b.started)) { b.started = true; Call(b, "Start", null); }
+			foreach (MonoBehaviour b in Live()) Call(b, "Update", null);
 			RunCoroutines(false);
-			foreach (MonoBehaviour b in Live(true)) if (b.enabled) Call(b, "LateUpdate", null);
-			foreach (MonoBehaviour b in Live(true))
-				if (b.enabled && b.GetComponent<Animator>() is Animator a && a.enabled) Call(b, "OnAnimatorIK", null);
+			foreach (MonoBehaviour b in Live()) Call(b, "LateUpdate", null);
+			foreach (MonoBehaviour b in Live())
+				if (b.GetComponent<Animator>() is Animator a && a.enabled) Call(b, "OnAnimatorIK", null);
 			foreach (Rigidbody body in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
 				if (!body.isKinematic) body.transform.position += body.velocity * frameTime;
 			RunCoroutines(true);
