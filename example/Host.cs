@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using PigeonCoopToolkit.Effects.Trails;
 
 public static class Host
 {
@@ -57,6 +58,7 @@ public static class Host
 			case "call": Call(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); Engine.Step(); break;
 			case "wait": Engine.Run(Number(w[1])); break;
 			case "set": Set(Find(w[1]), w[2], w[3]); Engine.Step(); break;
+			case "move": Move(Find(w[1]), new Vector3(Number(w[2]), Number(w[3]), Number(w[4])), w.Length > 5 ? Number(w[5]) : (float?)null); Engine.Step(); break;
 			case "show":
 				if (w.Length == 1) foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy)) Engine.trace.WriteLine(g.name);
 				else Engine.trace.WriteLine(Show(Find(w[1])));
@@ -78,7 +80,7 @@ public static class Host
 		for (int i = 0; i < n; i++) { each(); Engine.Step(); }
 	}
 
-	/// <summary>Mouse messages reach an object only through an enabled collider, as in Unity.</summary>
+	/// <summary>Mouse messages and contacts reach an object only through an enabled collider of an active object, as in Unity.</summary>
 	static void Mouse(GameObject g, string message)
 	{
 		if (Enabled(g)) g.SendMessage(message, SendMessageOptions.DontRequireReceiver);
@@ -88,7 +90,7 @@ public static class Host
 	{
 		Collider2D c2 = g.GetComponent<Collider2D>();
 		Collider c3 = g.GetComponent<Collider>();
-		return c2 != null ? c2.enabled : c3 == null || c3.enabled;
+		return g.activeInHierarchy && (c2 != null ? c2.enabled : c3 == null || c3.enabled);
 	}
 
 	static void Contact(GameObject g, GameObject other, string phase)
@@ -125,6 +127,14 @@ public static class Host
 		f.SetValue(g.GetComponent(f.DeclaringType), Convert.ChangeType(Number(value), f.FieldType, inv));
 	}
 
+	/// <summary>What the character controller or the bike physics does: puts the object at a place, turned to a yaw.</summary>
+	static void Move(GameObject g, Vector3 position, float? yaw)
+	{
+		g.transform.position = position;
+		Vector3 e = g.transform.eulerAngles;
+		if (yaw != null) g.transform.eulerAngles = new Vector3(e.x, yaw.Value, e.z);
+	}
+
 	static string F(float v) { return v.ToString("0.00", inv); }
 	static string V(Vector3 v) { return F(v.x) + "," + F(v.y) + "," + F(v.z); }
 
@@ -139,6 +149,8 @@ public static class Host
 		if (g.GetComponent<Collider2D>() is Collider2D c2) s += " collider=" + (c2.enabled ? "on" : "off");
 		if (g.GetComponent<Collider>() is Collider c3) s += " collider=" + (c3.enabled ? "on" : "off");
 		if (g.GetComponent<AudioSource>() is AudioSource a) s += " sound=" + (a.isPlaying ? "playing" : "stopped") + " volume=" + F(a.volume);
+		if (g.GetComponent<Trail>() is Trail trail) s += " trail=" + (trail.Emit ? "on" : "off");
+		if (g.GetComponent<SmokeTrail>() is SmokeTrail smoke) s += " smoke=" + (smoke.Emit ? "on" : "off");
 		if (g.GetComponent<Rigidbody>() is Rigidbody body) s += " velocity=" + V(body.velocity) + " kinematic=" + (body.isKinematic ? "true" : "false");
 		return s;
 	}

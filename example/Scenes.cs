@@ -76,6 +76,7 @@ public static class Scenes
 		Fill(lights);
 		home.FaceExpressionObj.GetComponent<SpriteRenderer>().sprite = home.NormalFace;
 		home.LipsExpressionObj.GetComponent<SpriteRenderer>().sprite = home.NormalLips;
+		home.JuiceInGlass.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
 		Tool(home.HeadPhoneOnTable, home, "HeadPhone", true);
 		Tool(home.CakePastryOnTable, home, "CakePastry", true);
 		Tool(home.MedicinePill, home, "MedicinePill", true);
@@ -123,7 +124,7 @@ public static class Scenes
 			Transform held = i == 5 ? tools[i].transform.parent : tools[i].transform;
 			held.parent = slot.transform;
 			held.localPosition = Vector3.zero;
-			held.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
+			if (i > 0) held.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
 			tray.ClinicUsableItems[i] = Tool(tools[i], clinic, names[i], true);
 			tray.ClinicUsableItems[i].enabled = false;
 		}
@@ -160,6 +161,7 @@ public static class Scenes
 	{
 		GameObject player = Obj("Player");
 		foreach (Type t in new[] { typeof(_Player), typeof(Animator), typeof(vThirdPersonController), typeof(vMeleeManager), typeof(LeftRightAnimation), typeof(Collider) }) Add(player, t);
+		player.GetComponent<vThirdPersonController>().freeSpeed.walkByDefault = true;
 		Get<SkinnedMeshRenderer>(Obj("PlayerMesh", player));
 		GameObject prefabs = Obj("Prefabs");
 		prefabs.SetActive(false);
@@ -202,8 +204,9 @@ public static class Scenes
 		Off(arrows[1], arrows[2]);
 		play.levels = Enumerable.Range(1, 29).Select(n => new GamePlay.Level { levelData = new GamePlay.LevelData {
 			itemEquipped = n == 3 || n == 12, levelUpCamLerp = cams, arrowPointObjects = arrows, coin = 3 } }).ToArray();
+		play.levels[12].levelData.putDownPrefab = Obj("ServedItem");
 		foreach (GamePlay.Level level in play.levels) Fill(level.levelData);
-		Off(play.levels[0].levelData.pickUpItems, play.levels[0].levelData.item);
+		Off(play.levels[0].levelData.pickUpItems, play.levels[0].levelData.item, play.levels[12].levelData.putDownPrefab);
 		play.levels[0].levelData.putDownPrefab.transform.parent = prefabs.transform;
 
 		keeper keeper = Get<keeper>(Obj("keeper"));
@@ -221,10 +224,11 @@ public static class Scenes
 		Get<Racer>(Obj("Racer"));
 		Get<SmoothFollow>(play.mainCam = Obj("mainCam")).target = player.transform;
 		Get<CamLerp>(Obj("lerpCam"));
+		Get<Camera>(Obj("lerpCam")).tag = "MainCamera";
 		Obj("lerpCam").SetActive(false);
 		Get<Arrow>(Obj("Arrow")).lookAtObject = arrows[0];
 		foreach (string t in new[] { "Bicycle", "park", "End", "swing" }) Tagged(t, t);
-		for (int i = 0; i < 4; i++) Tagged("stunt" + i, "stunt");
+		for (int i = 0; i < 4; i++) Tagged("stunt" + i, "stunt", Obj("_stunts"));
 		GameObject actions = Obj("Actions");
 		Get<Animator>(actions);
 		foreach (string a in Actions) Get<vTriggerGenericAction>(Tagged(a, "Action", actions)).playAnimation = a;

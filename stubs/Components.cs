@@ -28,8 +28,10 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		bool kinematic;
 		public Vector3 velocity;
-		public bool isKinematic;
+		/// <summary>A body made kinematic stops.</summary>
+		public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Engine.frameTime; }
 	}
 

@@ -37,7 +37,7 @@ namespace UnityEngine
 			return methods[(type, name)] = found;
 		}
 
-		/// <summary>Calls a message on one behaviour, whatever its access; an IEnumerator it returns runs as a coroutine.</summary>
+		/// <summary>Calls a message on one behaviour, whatever its access; an IEnumerator it returns runs as a coroutine; an exception it throws is logged.</summary>
 		internal static bool Call(MonoBehaviour b, string name, object arg)
 		{
 			MethodInfo m = Method(b.GetType(), name);
@@ -46,9 +46,15 @@ namespace UnityEngine
 			object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			object result;
 			try { result = m.Invoke(b, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e) { Report(e.InnerException); return true; }
 			if (result is IEnumerator routine) b.StartCoroutine(routine);
 			return true;
+		}
+
+		/// <summary>As Unity, an exception from a script is logged and the frame goes on.</summary>
+		internal static void Report(Exception e)
+		{
+			Log("log " + e.GetType().Name + ": " + e.Message);
 		}
 
 		/// <summary>Behaviours of active objects, each checked as it is reached, so that one a message turns off is skipped.</summary>

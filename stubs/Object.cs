@@ -183,7 +183,8 @@ namespace UnityEngine
 		internal void Resume()
 		{
 			if (done) return;
-			if (!routine.MoveNext()) { done = true; return; }
+			try { if (!routine.MoveNext()) { done = true; return; } }
+			catch (Exception e) { done = true; Engine.Report(e); return; }
 			object y = routine.Current;
 			frame = Engine.frame;
 			atEndOfFrame = y is WaitForEndOfFrame;

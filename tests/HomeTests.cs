@@ -101,8 +101,10 @@ public class HomeTests : Play
 		Scene("home");
 		G("GlassParent").SetActive(true);
 		C<BoxCollider2D>("GlassParent").enabled = true;
+		Assert.Equal(0f, Alpha("JuiceInGlass"));
 		Do("down GlassParent");
 		Assert.Equal(0.7f, G("GlassParent").transform.localScale.x, 3);
+		Assert.Equal(1f, Alpha("JuiceInGlass"));
 		Do("up GlassParent", "wait 0.1");
 		Assert.Equal(1f, G("GlassParent").transform.localScale.x, 2);
 		Do("down GlassParent", "touch GlassParent FaceCollider", "wait 0.1");

@@ -51,6 +51,7 @@ public class LevelTests : Play
 		Do("wait 2.2");
 		Assert.Contains(C<Animator>("keeper").state, new[] { "left", "right" });
 		Assert.Equal(G("footballpos").transform.position, G("football").transform.position);
+		Assert.Equal(Vector3.zero, C<Rigidbody>("football").velocity);
 		Do("wait 0.1");
 		Assert.True(On("WinFootballControls"));
 		Kicks(4, 2);
@@ -124,10 +125,11 @@ public class LevelTests : Play
 	[InlineData("Watering", 1.6)]
 	public void Action_trigger_shows_the_button_and_its_action_does_its_part(string action, float seconds)
 	{
-		Scene("level", 2);
+		Scene("level", action == "Serve" ? 13 : 2);
 		Do("touch Player " + action);
 		Assert.True(On("btnAction"));
 		if (action == "Put" || action == "Serve") Do("call Player Action Pick", "wait 0.7");
+		if (action == "Serve") Assert.False(G("ServedItem").activeInHierarchy);
 		Do("call Player Action " + action, "wait " + seconds);
 		Assert.False(On("btnAction"));
 		bool done = action switch
@@ -135,13 +137,16 @@ public class LevelTests : Play
 			"DoorOpen" or "OpenFridge" => C<Animator>("Actions").state == action,
 			"Pick" or "Take" => On("fakeWeapon") && On("pickUpItems") && Saw("destroy PickUpItem"),
 			"Put" => !On("fakeWeapon") && Engine.Objects[Engine.Objects.Count - 1].name == "putDownPrefab(Clone)",
-			"Serve" => On("putDownPrefab") && On("item") && !On("pickUpItems"),
+			"Serve" => G("ServedItem").activeInHierarchy && On("item") && !On("pickUpItems"),
 			"Cook" => On("item") && Player.GetComponent<LeftRightAnimation>().rightIK == G("IkPosRight").transform,
 			"Clean" => Saw("destroy Clean"),
 			"Fire" => Saw("destroy Fire") && On("item"),
 			_ => LevelUp,
 		};
 		Assert.True(done);
+		if (action != "Serve") return;
+		Do("wait 2");
+		Assert.True(!On("ServedItem") && On("Level13TakingTea"));
 	}
 
 	[Fact]
@@ -308,11 +313,11 @@ public class LevelTests : Play
 	public void Camera_follows_behind_and_above_turning_with_the_target()
 	{
 		Scene("level", 2);
-		G("Player").transform.eulerAngles = new Vector3(0, 90, 0);
-		Do("wait 5");
+		Do("move Player 4 0 2 90", "wait 5");
 		Vector3 cam = G("mainCam").transform.position;
-		Assert.Equal(-10f, cam.x, 1);
+		Assert.Equal(-6f, cam.x, 1);
 		Assert.Equal(5f, cam.y, 1);
-		Assert.Equal(0f, cam.z, 1);
+		Assert.Equal(2f, cam.z, 1);
+		Assert.Equal(90f, G("mainCam").transform.eulerAngles.y, 1);
 	}
 }
