@@ -20,6 +20,7 @@ public abstract class Play
 	{
 		foreach (string c in commands) Host.Run(c);
 		Assert.DoesNotContain("error:", log.ToString());
+		Assert.DoesNotContain("Exception:", log.ToString());
 	}
 
 	protected static GameObject G(string name) { return Host.Find(name); }
