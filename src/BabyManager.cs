@@ -57,13 +57,13 @@ using UnityEngine.UI;
 				MouthPieceOnMouth.SetActive (false);
 				SoundManager.instance.PlayBabyCrySound ();
 				SoundManager.instance.BabyLaughSound.Stop ();
-				// A fresh crying episode brings back tears that an earlier wipe had faded out.
-				// Tears that were only partly wiped keep their alpha.
-				if (CryingFace.transform.GetChild (0).GetComponent<SpriteRenderer> ().color.a <= 0.02f) 
+				// A fresh crying episode brings back tears that an earlier wipe had faded out to the
+				// 0.25 that ended it. Tears that were only partly wiped keep their alpha.
+				if (CryingFace.transform.GetChild (0).GetComponent<SpriteRenderer> ().color.a <= 0.25f) 
 				{
 					CryingFace.transform.GetChild (0).GetComponent<SpriteRenderer> ().color =new Color(1,1,1,1);
 				}
-				if (CryingFace.transform.GetChild (1).GetComponent<SpriteRenderer> ().color.a <= 0.02f) 
+				if (CryingFace.transform.GetChild (1).GetComponent<SpriteRenderer> ().color.a <= 0.25f) 
 				{
 					CryingFace.transform.GetChild (1).GetComponent<SpriteRenderer> ().color = new Color(1,1,1,1);
 				}
@@ -263,9 +263,9 @@ using UnityEngine.UI;
 					GlowInMouth.SetActive (false);
 					StartCoroutine (MakeDrinkMilk ());
 					Tutorial.GetComponent<SpriteRenderer>().sprite =null; 
+					OnMilk=true;
 				}
 			}
-			OnMilk=true;
 
 			if (OnPowder && OnToy && OnTissue && OnMilk) 
 			{
@@ -330,12 +330,11 @@ using UnityEngine.UI;
 					WetNappy.SetActive (true);
 					BabyCryOnly.SetActive (true);
 					GlowOnNappy.SetActive (true);
-					// The 10-second timer restarts only from this branch. If the nappy is already
-					// wet or another task is running when it fires, no further automatic wetting
-					// is scheduled.
-					StartCoroutine (MakeNappyWet ());
 				}
 			}
+			// The 10-second timer restarts every time, even when the nappy is already wet or
+			// another task is running when it fires.
+			StartCoroutine (MakeNappyWet ());
 		}
 		/// <summary>
 		/// Makes the eyes close function with a intervel of 3 second after every 03 second function will call itself to make eye close.

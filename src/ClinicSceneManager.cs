@@ -217,7 +217,7 @@ public class ClinicSceneManager : MonoBehaviour {
 	}
 
 	public void TubeGelTriggerEnter(GameObject coll) {
-		if (coll.CompareTag("BellyCollider")) {
+		if (coll.CompareTag("BellyCollider") && !GelInsideTube.activeSelf) {
 			StartCoroutine(MakeGelTubeActive());
 			if (FaceExpressionObj.GetComponent<SpriteRenderer>().sprite == NormalFace) {
 				FaceExpressionObj.GetComponent<SpriteRenderer>().sprite = DrinkFace;

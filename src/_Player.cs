@@ -109,10 +109,9 @@ public class _Player : MonoBehaviour
         combine = FindObjectOfType<CombineScript>();
         crc = FindObjectOfType<CivilianRoadCross>();
         racer = FindObjectOfType<Racer>();
-        leftright = FindObjectOfType<LeftRightAnimation>();
+        leftright = GetComponent<LeftRightAnimation>();
         keeper = FindObjectOfType<keeper>();
-        // leftright is whatever LeftRightAnimation FindObjectOfType returns, which need not be the
-        // one on this object, so both are disabled.
+        // leftright is this object's LeftRightAnimation, the carry pose that pickup and putdown switch.
         leftright.enabled = false;
         GetComponent<LeftRightAnimation>().enabled = false;
         instance = this;

@@ -14,10 +14,12 @@ public class BabyTests : Play
 		Assert.True(On("CryingFace") && Playing("BabyCrySound"));
 		Do("rub EyeWaterLeft Tissue 1");
 		Assert.Equal(0.5f, Alpha("EyeWaterLeft"), 2);
-		Do("rub EyeWaterLeft Tissue 1", "rub EyeWaterRight Tissue 2", "up Tissue");
+		Do("rub EyeWaterLeft Tissue 1", "rub EyeWaterRight Tissue 1.6", "up Tissue");
 		Assert.True(!On("CryingFace") && !Playing("BabyCrySound") && Playing("BabyLaughSound") && On("HappyEffect"));
 		Do("wait 2.1");
 		Assert.True(!On("HappyEffect") && LevelUp);
+		Do("down Tissue");
+		Assert.Equal(1f, Alpha("EyeWaterRight"));
 	}
 
 	[Fact]
@@ -91,9 +93,11 @@ public class BabyTests : Play
 	public void All_done_shows_the_game_complete_panel()
 	{
 		Scene("baby");
-		Do("down PowderIcon", "up PowderIcon", "down Toy", "down Tissue");
+		Do("down PowderIcon", "up PowderIcon", "down Toy", "down Tissue", "touch MilkBottleIcon FaceCollider");
 		Wiped();
-		Do("up Tissue", "touch MilkBottleIcon FaceCollider");
+		Do("up Tissue", "wait 0.5");
+		Assert.False(On("GameCompletePanel"));
+		Do("touch MilkBottleIcon FaceCollider");
 		Assert.False(On("GameCompletePanel"));
 		Do("wait 0.5");
 		Assert.True(On("GameCompletePanel"));

@@ -78,7 +78,7 @@ public class ClinicTests : Play
 	public void Gel_grows_while_the_belly_is_rubbed_up_to_one_point_two()
 	{
 		Unlock("TubeGel");
-		Do("touch TubeGel BellyColliderForFaceExpression");
+		Do("touch TubeGel BellyColliderForFaceExpression", "leave TubeGel BellyColliderForFaceExpression", "touch TubeGel BellyColliderForFaceExpression");
 		Assert.True(On("GelInsideTube") && On("HandIconGelRub"));
 		Do("drag BellyColliderForFaceExpression 0 0 1");
 		Assert.Equal(1.125f, G("GelInsideTube").transform.localScale.x, 3);
@@ -86,6 +86,8 @@ public class ClinicTests : Play
 		Do("drag BellyColliderForFaceExpression 0 0 2");
 		Assert.InRange(G("GelInsideTube").transform.localScale.x, 1.2f, 1.21f);
 		Assert.False(On("TubeGel"));
+		Do("wait 2");
+		Assert.False(C<BoxCollider2D>("MedicinePillToEat").enabled);
 	}
 
 	[Fact]
