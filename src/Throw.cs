@@ -16,7 +16,7 @@ public class Throw : MonoBehaviour {
 	/// <summary>
 	/// Start as a coroutine; after 0.63 s it spawns one projectile per throwAngles entry.
 	/// </summary>
-	public IEnumerator Shoot(int temp)
+	public IEnumerator Shoot(int attackType)
 	{
 		yield return new WaitForSeconds(0.63f);
 
@@ -26,15 +26,15 @@ public class Throw : MonoBehaviour {
 			tempAngle.y = throwAngles[i];
 			attackPoint.transform.localRotation = Quaternion.Euler(tempAngle);			
 			
-			if(temp == 0)
+			if(attackType == 0)
 			{
-				Transform attack =  Instantiate(attackPrefab[0],attackPoint.transform.position,attackPoint.transform.rotation) as Transform;				
+				Instantiate(attackPrefab[0],attackPoint.transform.position,attackPoint.transform.rotation);				
 			}
 			else
 			{
 				// Random.Range excludes its int maximum, so this picks prefab 1 or 2; attackPrefab
 				// needs at least three entries.
-				Transform attack1 =  Instantiate(attackPrefab[Random.Range(1,3)],attackPoint.transform.position,attackPoint.transform.rotation) as Transform;				
+				Instantiate(attackPrefab[Random.Range(1,3)],attackPoint.transform.position,attackPoint.transform.rotation);				
 
 			}
 		}
