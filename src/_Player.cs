@@ -187,7 +187,7 @@ public class _Player : MonoBehaviour
         if (isFire)
         {
             isFire = false;
-            waterBall = Instantiate(waterBallPrefab, waterBallPos.transform.position, waterBallPos.transform.rotation) as GameObject;
+            waterBall = Instantiate(waterBallPrefab, waterBallPos.transform.position, waterBallPos.transform.rotation);
             waterBall.GetComponent<Rigidbody>().velocity = waterBall.transform.forward * WaterBallSpeed;
             Destroy(waterBall, 2);
         }
