@@ -81,7 +81,7 @@ public class ClinicSceneManager : MonoBehaviour {
 	/// Blocks the belly-tap laugh while the oxygen mask is on; cleared again at the end of
 	/// MakeOxygenMaskActive.
 	/// </summary>
-	private bool					canPlayLough = true;
+	private bool					canPlayLaugh = true;
 
 	/// <summary>
 	/// Home positions are captured before any drag, so a finished tool snaps back to where the
@@ -129,7 +129,7 @@ public class ClinicSceneManager : MonoBehaviour {
 	/// </summary>
 	public void OxygenMaskTriggerEnter(GameObject coll) {
 		if (coll.CompareTag("FaceCollider")) {
-			canPlayLough = false;
+			canPlayLaugh = false;
 			TutorialGlowInMouth.SetActive(false);
 			Tutorial.GetComponent<SpriteRenderer>().sprite = null;
 			StartCoroutine(MakeOxygenMaskActive());
@@ -253,7 +253,7 @@ public class ClinicSceneManager : MonoBehaviour {
 	/// after 1.75 s.
 	/// </summary>
 	public void BellyColliderForFaceExpressionMouseDown() {
-		if(FaceExpressionObj.GetComponent<SpriteRenderer>().sprite == NormalFace && canPlayLough) {
+		if(FaceExpressionObj.GetComponent<SpriteRenderer>().sprite == NormalFace && canPlayLaugh) {
 			SoundManager.instance.PlayBellySound();
 			FaceExpressionObj.GetComponent<SpriteRenderer>().sprite = BigSmileyFace;
 			LipsExpressionObj.GetComponent<SpriteRenderer>().sprite = BigSmileyLips;
@@ -389,7 +389,7 @@ public class ClinicSceneManager : MonoBehaviour {
 			LipsExpressionObj.GetComponent<SpriteRenderer>().sprite = NormalSmileyLips;
 			StartCoroutine(MakeNormalFace(0.75f));
 		}
-		canPlayLough = true;
+		canPlayLaugh = true;
 		MoveClinicItems.instance.MoveItems();
 	}
 
