@@ -208,7 +208,7 @@ public class HomeScreenManager : MonoBehaviour {
 		TutorialGlowInMouth.SetActive (false);
 		Tutorial.GetComponent<SpriteRenderer> ().sprite = null;
 	}
-	public void MediicinePillMouseDrag () {
+	public void MedicinePillMouseDrag () {
 
 	}
 	public void MedicinePillTriggerEnter (GameObject coll) {
