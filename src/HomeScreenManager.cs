@@ -255,8 +255,8 @@ public class HomeScreenManager : MonoBehaviour {
 		// 3. The loop lights indices 0 to that count inclusive, so 3 lights four bars.
 		SoundManager.instance.RhymesSound.volume += 0.2f;
 		int active = Mathf.RoundToInt (SoundManager.instance.RhymesSound.volume / 0.2f);
-		foreach(GameObject sh in VolumeBar) {
-			sh.SetActive (false);
+		foreach(GameObject bar in VolumeBar) {
+			bar.SetActive (false);
 		}
 		for(int i = 0; i <= active; i++) {
 			// At full volume the count reaches 5, so the loop stops here to stay inside the five
@@ -275,8 +275,8 @@ public class HomeScreenManager : MonoBehaviour {
 		SoundManager.instance.RhymesSound.volume -= 0.2f;
 		// AudioSource clamps volume at 0, so the lowest count is 0 and one bar always stays lit.
 		int active = Mathf.RoundToInt (SoundManager.instance.RhymesSound.volume / 0.2f);
-		foreach(GameObject sh in VolumeBar) {
-			sh.SetActive (false);
+		foreach(GameObject bar in VolumeBar) {
+			bar.SetActive (false);
 		}
 		for(int i = 0; i <= active; i++) {
 			VolumeBar [i].SetActive (true);

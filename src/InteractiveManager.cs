@@ -48,10 +48,10 @@ public class InteractiveManager : MonoBehaviour {
 	}
 	//-------------------- Light Methods
 	IEnumerator TurnOffLightAnim (GameObject Lights) {
-		foreach (GUITexture st in TexturesInLightOff) {
+		foreach (GUITexture texture in TexturesInLightOff) {
 			// Each flicker lowers alpha by 0.2 and restores it 0.2 s later, so the colours end
 			// where they began.
-			st.color -= new Color (0, 0, 0, 0.2f);
+			texture.color -= new Color (0, 0, 0, 0.2f);
 		
 		}
 		foreach (SpriteRenderer spr in SpritesInLightOff) {
@@ -60,8 +60,8 @@ public class InteractiveManager : MonoBehaviour {
 		CurrentLight.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, 0.3f);
 		yield return new WaitForSeconds (0.2f);
 
-		foreach (GUITexture st in TexturesInLightOff) {
-			st.color += new Color (0, 0, 0, 0.2f);
+		foreach (GUITexture texture in TexturesInLightOff) {
+			texture.color += new Color (0, 0, 0, 0.2f);
 
 		}
 		foreach (SpriteRenderer spr in SpritesInLightOff) {
